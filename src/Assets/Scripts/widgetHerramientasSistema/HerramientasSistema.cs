@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class HerramientasSistema : MonoBehaviour {
+	
+	
+	void Start () {
+	    Screen.sleepTimeout = -1;
+	}
+	
+	public static string ReemplazarCaracteres( string cadena ){
+        
+        string cadenaRemplazada = cadena.Replace('\'','"');
+        
+        return cadenaRemplazada;
+    }
+}
