@@ -330,7 +330,7 @@ public class HistoriasSociales : MonoBehaviour
 		//Cuadro para mostrar la pagina y las pags
 		if((textoInvidiual.Length)/10 > 0)
 		{	
-			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((tituloHistoria.Length+9)/10),"PestaniasMenus");
+			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((textoInvidiual.Length+9)/10),"PestaniasMenus");
 		}
 		
 		if(registroMostrar < textoInvidiual.Length - 10)
@@ -514,7 +514,7 @@ public class HistoriasSociales : MonoBehaviour
 			//Cuadro para mostrar la pagina y las pags
 			if((tituloHistoriaEnVista.Length)/10 > 0)
 			{	
-				GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((tituloHistoria.Length+9)/10),"PestaniasMenus");
+				GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((tituloHistoriaEnVista.Length+9)/10),"PestaniasMenus");
 			}
 			
 			if(registroMostrar < tituloHistoriaEnVista.Length - 10)

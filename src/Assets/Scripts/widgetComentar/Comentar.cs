@@ -11,6 +11,7 @@ public class Comentar : MonoBehaviour {
 			fechaGuardada = int.Parse(PlayerPrefs.GetString("FechaIntentoComentar"));
 		} catch {
 			fechaGuardada = fechaActual + 1;
+			PlayerPrefs.SetString("FechaIntentoComentar", ""+fechaActual);
 		}
 		
 		if(fechaGuardada < 1001){ // Cuando es la primera vez, aun no hay tiempo guardado
