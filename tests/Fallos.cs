@@ -1,6 +1,7 @@
 // Las reglas y los casos de error en los que descansan los trabajos: paginas, lista guardada, anuncio y limites de Historias Sociales.
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 using static Ayudantes;
 
@@ -83,6 +84,9 @@ public class Fallos {
 		using Aplicacion app = new Aplicacion(Carpeta(Sesion), servidor.Puerto);
 		app.Pulsar("(40,355,555,135)").Pulsar("Search").Escribir("Search string:", "zzz").Pulsar("Search!");
 		Assert.Contains("No records found", app.Lineas);
+		//El tiempo del juego sigue mientras se espera la orden: pasados tres segundos se puede buscar otra vez
+		Thread.Sleep(3500);
+		Assert.Contains("Luna", app.Escribir("Search string:", "lun").Pulsar("Search!").Botones);
 		Assert.Contains("- The reply can not be empty", app.Pulsar("Stories").Pulsar("Luna").Pulsar("Send!").Lineas);
 		app.Escribir("Write Reply:", "uno").Pulsar("Send!").Escribir("Write Reply:", "dos").Pulsar("Send!");
 		Assert.Contains("Before returning to answer will have to return to the main menu, we do this to prevent spam.", app.Lineas);

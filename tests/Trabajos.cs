@@ -6,13 +6,17 @@ using static Ayudantes;
 
 public class Trabajos {
 	const string sinRespuesta = "The server does not respond, try again later.";
+	//Lo que el reproductor escribe cuando un script lanza una excepcion
+	const string excepcionDeScript = @"\w+Exception: ";
 	static readonly string[] titulos = { "Luna", "Sol", "Estrella" };
 
 	[Fact]
 	public void ElegirEspanolTraduceLosTextosDelPerfil () {
-		using Aplicacion app = new Aplicacion(Carpeta(), PuertoSinServidor());
+		string carpeta = Carpeta();
+		using Aplicacion app = new Aplicacion(carpeta, PuertoSinServidor());
 		Assert.Equal(new[] { "English", "Español" }, app.Botones);
 		app.Pulsar("Español");
+		Assert.Contains("\"idiomaId\":\"es\"", File.ReadAllText(Path.Combine(carpeta, "PlayerPrefs.json")));
 		Assert.Contains("Crear Perfil", app.Lineas);
 		Assert.Contains("Iniciar Sesion", app.Lineas);
 		Assert.Contains("Visitanos en Zalreren.example", app.Botones);
@@ -212,6 +216,7 @@ public class Trabajos {
 				.Escribir("Country / State:", "Chile").Escribir("Sex:", "mujer").Pulsar("Create!");
 			Assert.Contains(sinRespuesta, app.Lineas);
 			Assert.Contains("The server does not respond, try again later", app.Pulsar("(0,0,110,65)").Pulsar("(40,500,560,120)").Pulsar("Verify!").Lineas);
+			Assert.DoesNotMatch(excepcionDeScript, app.Salida.ToString());
 		}
 		using (Aplicacion app = new Aplicacion(Carpeta(Sesion), puerto)) {
 			Assert.Contains(sinRespuesta, app.Pulsar("(40,215,555,135)").Lineas);
@@ -219,6 +224,7 @@ public class Trabajos {
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,355,555,135)").Lineas);
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,505,555,135)").Lineas);
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,645,555,135)").Pulsar("English").Pulsar("Modify!").Lineas);
+			Assert.DoesNotMatch(excepcionDeScript, app.Salida.ToString());
 		}
 	}
 }

@@ -3,6 +3,7 @@
 // pulsar N, escribir N texto, escape, deslizar X Y y salir. Tras cada orden imprime la pantalla de texto.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -11,6 +12,8 @@ namespace UnityEngine {
 	public static class Reproductor {
 		//Fotogramas sin nada pendiente tras los que la pantalla se da por asentada (cubre la pantalla de carga de los scripts)
 		const int fotogramasEnCalma = 20;
+		//Segundos de espera como mucho que el juego recupera al llegar una orden
+		const double esperaMaxima = 5;
 
 		static readonly List<(string escena, string nombre, Type[] componentes)> registrados = new List<(string, string, Type[])>();
 		internal static List<GameObject> objetos = new List<GameObject>();
@@ -24,7 +27,12 @@ namespace UnityEngine {
 
 		public static void Ejecutar (string primeraEscena) {
 			PedirEscena(primeraEscena);
+			Stopwatch espera = new Stopwatch();
 			for (string orden = ""; orden != null && orden.Trim() != "salir"; orden = Console.ReadLine()) {
+				//Como en Unity, el tiempo del juego sigue mientras se espera la orden
+				for (int fotogramas = (int)(Math.Min(espera.Elapsed.TotalSeconds, esperaMaxima) / Time.deltaTime); fotogramas > 0 && !cerrada; fotogramas--) {
+					Fotograma();
+				}
 				if (!Interpretar(orden.Trim())) {
 					Console.WriteLine("Orden desconocida: " + orden);
 				}
@@ -37,6 +45,7 @@ namespace UnityEngine {
 				Console.WriteLine("======== pantalla ========");
 				Pantalla.lineas.ForEach(Console.WriteLine);
 				Console.WriteLine("==========================");
+				espera.Restart();
 			}
 		}
 
