@@ -15,7 +15,7 @@ using Xunit;
 static class Ayudantes {
 	public const string Sesion = "\"perfilCreado\":1,\"datosGuardados\":1,\"idiomaId\":\"en\",\"usuario\":\"ana\",\"contrasena\":\"clave\",\"correo\":\"ana@x\",\"pais\":\"Chile\",\"sexo\":\"mujer\"";
 
-	public static string FechaHaceDiezDias { get { return "\"FechaIntentoComentar\":\"" + DateTime.Now.AddDays(-10).ToString("yyMMddhh") + "\""; } }
+	public static string FechaHaceDiezDias { get { return "\"FechaIntentoComentar\":\"" + DateTime.Now.AddDays(-10).ToString("yyMMddHH") + "\""; } }
 
 	//Una carpeta de trabajo nueva, con las PlayerPrefs que se den
 	public static string Carpeta (params string[] preferencias) {

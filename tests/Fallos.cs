@@ -93,5 +93,8 @@ public class Fallos {
 		Assert.Contains("Story has already been reported", app.Pulsar("Report incidence").Pulsar("Report").Pulsar("Report").Lineas);
 		Assert.Contains("Luna}Texto de Luna{uno}", servidor.Pedir("recibirHistoriasSociales", "idioma", "en"));
 		Assert.Single(Regex.Matches(servidor.Parar(), "denunciada por"));
+		//Una denuncia que no llega al servidor no cuenta como hecha
+		app.Orden("escape").Pulsar("Luna").Pulsar("Report incidence").Pulsar("Report");
+		Assert.Contains("The server does not respond, try again later.", app.Pulsar("Report").Lineas);
 	}
 }

@@ -221,8 +221,12 @@ public class Trabajos {
 		using (Aplicacion app = new Aplicacion(Carpeta(Sesion), puerto)) {
 			Assert.Contains(sinRespuesta, app.Pulsar("(40,215,555,135)").Lineas);
 			Assert.Contains(sinRespuesta, app.Pulsar("New story").Escribir("Tittle:", "Luna").Escribir("Story:", "Texto").Pulsar("Send!").Lineas);
+			//Tras un envio fallido se puede volver a enviar
+			Assert.Contains(sinRespuesta, app.Pulsar("Send!").Lineas);
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,355,555,135)").Lineas);
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,505,555,135)").Lineas);
+			Assert.Contains(sinRespuesta, app.Pulsar("New story").Escribir("Tittle:", "Secreto").Escribir("Story:", "Texto").Pulsar("Send!").Lineas);
+			Assert.Contains(sinRespuesta, app.Pulsar("Send!").Lineas);
 			Assert.Contains(sinRespuesta, app.Orden("escape").Pulsar("(40,645,555,135)").Pulsar("English").Pulsar("Modify!").Lineas);
 			Assert.DoesNotMatch(excepcionDeScript, app.Salida.ToString());
 		}

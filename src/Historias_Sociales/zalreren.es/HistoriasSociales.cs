@@ -330,7 +330,7 @@ public class HistoriasSociales : MonoBehaviour
 		//Cuadro para mostrar la pagina y las pags
 		if((textoInvidiual.Length)/10 > 0)
 		{	
-			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((textoInvidiual.Length+9)/10),"PestaniasMenus");
+			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+ ((textoInvidiual.Length+8)/10),"PestaniasMenus");
 		}
 		
 		if(registroMostrar < textoInvidiual.Length - 10)
@@ -400,6 +400,7 @@ public class HistoriasSociales : MonoBehaviour
 		if (hs_get.error != null) 
 		{ 
 			print("error al crear nueva historia: "+hs_get.error);  
+			historiaEnviada = false;
 			mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 		}
 		else
@@ -422,12 +423,14 @@ public class HistoriasSociales : MonoBehaviour
 				}
 				else
 				{ 
+					historiaEnviada = false;
 					mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 					print("El servidor no ha devuelto respuesta");
 				}
 			}
 			catch
 			{ 
+				historiaEnviada = false;
 				mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 				print("Hay un fallo con crear nueva historia en el codigo");
 			}
@@ -641,7 +644,7 @@ public class HistoriasSociales : MonoBehaviour
 			}
 			catch
 			{ 
-				mensajeEstadoerror += Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
+				mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 				print("No se ha podido comprobar la informacion fallo de codigo");
 			}
 			}
@@ -693,7 +696,7 @@ public class HistoriasSociales : MonoBehaviour
 			}
 			catch
 			{ 
-				mensajeEstadoerror += Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
+				mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 				print("No se ha podido comprobar la informacion fallo de codigo");
 			}
 			}
@@ -761,6 +764,7 @@ public class HistoriasSociales : MonoBehaviour
 		if (hs_get.error != null) 
 		{ 
 			print("error al denunciar una historia: "+hs_get.error);  
+			historiaDenunciada = false;
 			mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 		}
 		else
@@ -783,12 +787,14 @@ public class HistoriasSociales : MonoBehaviour
 					scrollPosition.y = 0;
 					titulo = string.Empty;
 					contestacion = string.Empty;
+					historiaDenunciada = false;
 					mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 				}
 			}
 			catch
 			{ 
-				mensajeEstadoerror += Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
+				historiaDenunciada = false;
+				mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 				print("No se ha podido comprobar la informacion fallo de codigo");
 			}
 		}

@@ -306,7 +306,7 @@ public class MisHistorias : MonoBehaviour {
 		}
 		
 		if( (historiaTemporal.Length/10)>0)
-			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+((historiaTemporal.Length+9)/10),"PestaniasMenus");
+			GUILayout.Label("Pag "+((registroMostrar/10)+1)+"/"+((historiaTemporal.Length+8)/10),"PestaniasMenus");
 		
 		if ((registroMostrar)<(historiaTemporal.Length - 10)){
 			if ((GUILayout.Button(Traductor.traducir(new string[]{"Next","Siguientes"}),"PestaniasMenus"))){
@@ -582,6 +582,7 @@ public class MisHistorias : MonoBehaviour {
 		
 		if (hs_get.error != null){
 			Debug.Log("error al crear nueva historia: " + hs_get.error);
+			historiaEnviada = false;
 			mensajeEstadoerror = Traductor.traducir(new string[]{"The server does not respond, try again later.","El servidor no responde, vuelva a intentarlo mas tarde."});
 		}else{
 			try{

@@ -5,7 +5,7 @@ public class Comentar : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
- 		int fechaActual = int.Parse(System.DateTime.Now.ToString("yyMMddhh"));
+ 		int fechaActual = int.Parse(System.DateTime.Now.ToString("yyMMddHH"));
 		int fechaGuardada;
 		try {
 			fechaGuardada = int.Parse(PlayerPrefs.GetString("FechaIntentoComentar"));

@@ -33,7 +33,7 @@ public class EstadoAplicacion : MonoBehaviour {
 				if ( int.Parse (infoContenidoComprobar[0]) > versionAplicacion ){
 					
 					//Obtenemos la fecha actual
-					int fechaActual = int.Parse(System.DateTime.Now.ToString("yyMMddhh"));
+					int fechaActual = int.Parse(System.DateTime.Now.ToString("yyMMddHH"));
 					//comprobamos la fecha de la anterior notificacion que recibimos y si han pasado 100 horas que volvemos a encender la pantalla de actualizar aplicacion
 					int fechaGuardada;
 					try {         
@@ -53,7 +53,7 @@ public class EstadoAplicacion : MonoBehaviour {
 					
 				}
 			
-				estadoAplicacion = int.Parse(hs_get.text);
+				estadoAplicacion = int.Parse(infoContenidoComprobar[0]);
 				Debug.Log("Se ha verificado correctamente el estado de la aplicacion");
 			}catch{
 			

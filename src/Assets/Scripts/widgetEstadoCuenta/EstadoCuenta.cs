@@ -45,7 +45,7 @@ public class EstadoCuenta : MonoBehaviour {
 								
 				}
 			
-				estadoCuenta = int.Parse(hs_get.text);
+				estadoCuenta = int.Parse(infoContenidoComprobar[0]);
 				Debug.Log("Se ha verificado correctamente el estado de la cuenta");
 				
 			}catch{

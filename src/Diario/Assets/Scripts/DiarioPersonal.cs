@@ -552,6 +552,7 @@ public class DiarioPersonal : MonoBehaviour
 		if (hs_get.error != null)
 		{
 			Debug.Log("error al crear nueva historia: " + hs_get.error);
+			historiaEnviada = false;
 			mensajeEstadoerror = (Traductor.traducir("The server does not respond, try again later.", "El servidor no responde, vuelva a intentarlo mas tarde."));
 		}
 		else
