@@ -607,40 +607,40 @@ public class DiarioPersonal : MonoBehaviour
 		{
 			if (touch.phase == TouchPhase.Moved) 
 			{
-				int calibradorX = 3;
-				int scollX = 15;
-				float limpieza = .05f;
+				int margen = 3;
+				int desplazamiento = 15;
+				float tiempoEntreDesplazamientos = .05f;
 				
-				if(posTouchX < touch.position.x - calibradorX)
+				if(posTouchX < touch.position.x - margen)
 				{
-					if(tiempoTouch > limpieza)
+					if(tiempoTouch > tiempoEntreDesplazamientos)
 					{
-						scrollPosition.x -= scollX;
+						scrollPosition.x -= desplazamiento;
 					}
 					posTouchX = touch.position.x;
 				}
-				else if(posTouchX > touch.position.x + calibradorX)
+				else if(posTouchX > touch.position.x + margen)
 				{
-					if(tiempoTouch > limpieza)
+					if(tiempoTouch > tiempoEntreDesplazamientos)
 					{
-						scrollPosition.x += scollX;
+						scrollPosition.x += desplazamiento;
 					}
 					posTouchX = touch.position.x;
 				}
 				
-				if(posTouchY < touch.position.y - calibradorX)
+				if(posTouchY < touch.position.y - margen)
 				{
-					if(tiempoTouch > limpieza)
+					if(tiempoTouch > tiempoEntreDesplazamientos)
 					{
-						scrollPosition.y += scollX;
+						scrollPosition.y += desplazamiento;
 					}
 					posTouchY = touch.position.y;
 				}
-				else if(posTouchY > touch.position.y + calibradorX)
+				else if(posTouchY > touch.position.y + margen)
 				{
-					if(tiempoTouch > limpieza)
+					if(tiempoTouch > tiempoEntreDesplazamientos)
 					{
-						scrollPosition.y -= scollX;
+						scrollPosition.y -= desplazamiento;
 					}
 					posTouchY = touch.position.y;
 					
