@@ -85,7 +85,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 			//Dibujar la ventana principal
 			if (doWindow0)
 			{
-				windowRect0 = GUI.Window (0, windowRect0, ventanaCrearPerfil ,string.Empty);				
+				windowRect0 = GUI.Window (0, windowRect0, ventanaEditarPerfil ,string.Empty);				
 			 	GUI.BeginGroup (new Rect (0, 0, 340 , 480));				
 				GUI.EndGroup ();
 			}
@@ -149,8 +149,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 			//Controla el botón por si te lo pasas pensando
 			if(GUI.Button(new Rect(535 , 0 , 100, 60), string.Empty , estiloEnBlanco))
 			{
-				bool crearCuenta = ValidarFormulario();
-				if(crearCuenta)
+				if(ValidarFormulario())
 					GuardarPerfil();
 			}
 			
@@ -211,7 +210,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 		PlayerPrefs.SetString("pais", pais);
 		PlayerPrefs.SetString("sexo", sexo);
 		
-		StartCoroutine (CrearNuevaCuenta());
+		StartCoroutine (EditarCuentaExistente());
 			
 	}
 	
@@ -264,7 +263,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 	}
 	
 	
-		void ventanaCrearPerfil (int windowID)
+		void ventanaEditarPerfil (int windowID)
  	{
 			
 			
@@ -322,8 +321,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 		//Control para guardar perfil
 		if(GUILayout.Button(Traductor.traducir (new string[]{"\nModify!", "\nModificar!"}), "TextoTituloVerde"))
 			{			
-				bool crearCuenta = ValidarFormulario();
-				if(crearCuenta)
+				if(ValidarFormulario())
 					GuardarPerfil();
 				
 			}	
@@ -336,7 +334,7 @@ public class CrearPerfilEditar : MonoBehaviour {
 		
  	}
 	
-	IEnumerator CrearNuevaCuenta() {
+	IEnumerator EditarCuentaExistente() {
 		
 		WWW hs_get = new WWW(editarCuentaExistente 
 		    									+ "&usuario=" + WWW.EscapeURL (usuario)
