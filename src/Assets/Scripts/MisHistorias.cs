@@ -118,7 +118,7 @@ public class MisHistorias : MonoBehaviour {
 			
 			if (doWindow0){
 				this.windowRect0 = GUI.Window( 0, this.windowRect0, this.ventanaMishistorias, "" );
-				GUI.BeginGroup (new Rect(0,0,340,960*0.5f));
+				GUI.BeginGroup (new Rect(0,0,340,480));
 				GUI.EndGroup();
 				
 			}
@@ -159,7 +159,7 @@ public class MisHistorias : MonoBehaviour {
 			
 			if (doWindow0){
 				this.windowRect0 = GUI.Window( 0, this.windowRect0, this.ventanaEscribirHistoria, "" );
-				GUI.BeginGroup (new Rect(0,0,340,960*0.5f));
+				GUI.BeginGroup (new Rect(0,0,340,480));
 				GUI.EndGroup();
 				
 			}
@@ -201,7 +201,7 @@ public class MisHistorias : MonoBehaviour {
 			if (doWindow0){
 				
 				this.windowRect0 = GUI.Window( 0, this.windowRect0, this.ventanaVerHistoria, "" );
-				GUI.BeginGroup (new Rect(0,0,340,960*0.5f));
+				GUI.BeginGroup (new Rect(0,0,340,480));
 				GUI.EndGroup();
 			}
 			

@@ -8,9 +8,6 @@ public class HerramientasSistema : MonoBehaviour {
 	}
 	
 	public static string ReemplazarCaracteres( string cadena ){
-        
-        string cadenaRemplazada = cadena.Replace('\'','"');
-        
-        return cadenaRemplazada;
+        return cadena.Replace('\'','"');
     }
 }
